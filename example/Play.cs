@@ -122,11 +122,14 @@ public static class Play
                 Console.WriteLine("Menu: type the starting time, the bonus, the penalty and the topics 1 to 4, e.g. 60 1 1 13; next, back or quit");
             }
             Results results = Object.FindFirstObjectByType<Results>();
-            foreach (FieldInfo field in typeof(Results).GetFields())
+            if (results != null)
             {
-                if (results != null && field.FieldType == typeof(TextMeshProUGUI))
+                foreach (FieldInfo field in typeof(Results).GetFields())
                 {
-                    Console.WriteLine("{0}: {1}", field.Name.Replace("Displayer", ""), ((TextMeshProUGUI)field.GetValue(results)).text);
+                    if (field.FieldType == typeof(TextMeshProUGUI))
+                    {
+                        Console.WriteLine("{0}: {1}", field.Name.Replace("Displayer", ""), ((TextMeshProUGUI)field.GetValue(results)).text);
+                    }
                 }
             }
         }
