@@ -20,8 +20,8 @@ public class Results : MonoBehaviour
         // create a score for the user to show their skill
         // the multiplier is based off the starting conditions set on the menu screen
         // values are rounded so they display cleanly
-        questionsPerSecond = Mathf.Round(((float)QuestionManager.questionsCorrect) / ((float)GameManager.startingTime) * 10f) / 10f;
-        correctMultiplier = Mathf.Round(((float)QuestionManager.questionsCorrect) / ((float)QuestionManager.totalQuestions) * 100f) / 100f;
+        questionsPerSecond = Mathf.Round(QuestionManager.questionsCorrect / GameManager.startingTime * 10f) / 10f;
+        correctMultiplier = Mathf.Round((float)QuestionManager.questionsCorrect / QuestionManager.totalQuestions * 100f) / 100f;
         startingTimeMultiplier = Mathf.Clamp(Mathf.Round(baseStartingTime / GameManager.startingTime * 10f) / 10f, 0f, startingTimeClamp);
         incrementMultiplier = Mathf.Clamp(Mathf.Round(baseIncrement / GameManager.increment * 10f) / 10f, 0f, incrementClamp);
         decrementMultiplier = Mathf.Clamp(Mathf.Round(GameManager.decrement / baseDecrement * 10f) / 10f, 0f, decrementClamp);
