@@ -1,4 +1,4 @@
-// each job through the start's scenes and line handling, with the stand-in's frames at a fixed deltaTime
+// each part of the game through the start's scenes and line handling, with the stand-in's frames at a fixed deltaTime
 using System;
 using System.Collections.Generic;
 using System.Linq;
